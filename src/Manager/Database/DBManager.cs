@@ -123,10 +123,6 @@ namespace App.Manager.Database
 
                 Logger.Log("データベースから切断しました。", Logger.LogType.DETAIL);
             }
-
-            if (m_connection != null) {
-                m_connection.Dispose();
-            }
         }
 
         /// <summary>接続状態か</summary>
