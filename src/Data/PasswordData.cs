@@ -6,7 +6,7 @@ using System.Runtime.Serialization;
 namespace App.Data
 {
     [Serializable]
-    public class PasswordData : ISerializable
+    public class PasswordData : ISerializable, IDeserializationCallback
     {
         public class ItemTypeEnumString
         {
@@ -88,6 +88,11 @@ namespace App.Data
             m_type = (ItemTypeEnum)info.GetValue("m_type", typeof(ItemTypeEnum));
             m_favorite = (bool)info.GetValue("m_favorite", typeof(bool));
             m_detaillist = (List<PasswordDetailData>)info.GetValue("m_detaillist", typeof(List<PasswordDetailData>));
+        }
+
+        // 項目はリストの復元後に並べる
+        public void OnDeserialization(object sender)
+        {
             m_detaillist.Sort();
         }
 

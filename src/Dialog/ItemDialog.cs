@@ -31,6 +31,7 @@ namespace App.Dialog
             ClientSize = new Size(600, 400);
             m_message.Dock = DockStyle.Top;
             m_message.Height = 30;
+            m_message.Padding = new Padding(3);
             Message = "タイトル";
 
             m_titletxt.Name = "TitleTxt";

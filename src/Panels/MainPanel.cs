@@ -43,6 +43,9 @@ namespace App.Panels
             // generation is turned off to avoid adding duplicate columns.
             this.ItemList.AutoGenerateColumns = false;
             this.m_bind.DataSource = datasource.DataTable;
+            // The list is kept sorted by title from the start: under Mono, ItemList.Sort leaves an
+            // empty list unsorted, and items added to it later stay in the order they were added.
+            this.m_bind.Sort = "title";
             this.ItemList.DataSource = this.m_bind;
         }
 

@@ -24,7 +24,7 @@ namespace App.UserControls
             m_autolock.Minimum = 1;
             m_autolock.Value = localsystem.GetDecimalData("自動ロック時間");
             m_autolock.SetBounds(160, 10, 100, 24);
-            Button button = new Button() { Name = "ChangePasswordBtn", Text = "マスターパスワード変更", Left = 10, Top = 50, Width = 250 };
+            Button button = new Button() { Name = "ChangePasswordBtn", Text = "マスターパスワード変更", Left = 10, Top = 50, AutoSize = true };
             button.Click += (sender, e) =>
                 (DataManager.GetInstance().DataItem("パスワードデータ管理") as PasswordDataItem).ChangePassword(FindForm());
 

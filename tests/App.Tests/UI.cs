@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -87,6 +88,43 @@ namespace App.Tests
         public static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>A field of the program's classes, found by name whatever its access.</summary>
+        public static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null) return (T)field.GetValue(owner);
+            }
+            throw new MissingFieldException(name);
+        }
+
+        /// <summary>A click as the user makes it (a check box toggles).</summary>
+        public static void Click(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        /// <summary>Does the action with its dialogs answered in order.</summary>
+        public static void Do(Action action, params Action<Form>[] answers)
+        {
+            using (Answer(answers)) action();
+            Application.DoEvents();
+        }
+
+        /// <summary>Answers the item dialog with a title and rows of (name, type, value).</summary>
+        public static Action<Form> Item(string title, params string[] cells)
+        {
+            return form =>
+            {
+                Find<TextBox>(form, "TitleTxt").Text = title;
+                DataGridView grid = Find<DataGridView>(form, "DetailList");
+                for (int i = 0; i < cells.Length; i += 3) grid.Rows.Add(cells[i], cells[i + 1], cells[i + 2]);
+                form.DialogResult = DialogResult.OK;
+            };
         }
 
         public static MainForm Start()
