@@ -16,27 +16,27 @@ namespace App.Tests
 {
     public class ItemTests
     {
-        private static MainPanel Panel(MainForm form)
+        internal static MainPanel Panel(MainForm form)
         {
             return (MainPanel)form.Controls.Find("MainPanel", false).Single();
         }
 
-        private static void New(MainPanel panel, string menu, string title, params string[] cells)
+        internal static void New(MainPanel panel, string menu, string title, params string[] cells)
         {
             UI.Do(() => UI.Field<ToolStripMenuItem>(panel, menu).PerformClick(), UI.Item(title, cells));
         }
 
-        private static string[] Titles(MainPanel panel)
+        internal static string[] Titles(MainPanel panel)
         {
             return UI.Field<DataGridView>(panel, "ItemList").Rows.Cast<DataGridViewRow>().Select(row => (string)row.Cells["Title"].Value).ToArray();
         }
 
-        private static int[] Counts(MainPanel panel)
+        internal static int[] Counts(MainPanel panel)
         {
             return UI.Field<ListPanel>(panel, "CategoryList").Items.Cast<CategoryListItem>().Select(item => item.Count).ToArray();
         }
 
-        private static void Select(MainPanel panel, int category, string title)
+        internal static void Select(MainPanel panel, int category, string title)
         {
             UI.Field<ListPanel>(panel, "CategoryList").SelectedIndex = category;
             DataGridView list = UI.Field<DataGridView>(panel, "ItemList");
@@ -44,7 +44,7 @@ namespace App.Tests
             Application.DoEvents();
         }
 
-        private static DetailListControl Detail(MainPanel panel)
+        internal static DetailListControl Detail(MainPanel panel)
         {
             return UI.Field<DetailListControl>(panel, "DetailCtl");
         }

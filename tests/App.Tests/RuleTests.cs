@@ -1,5 +1,8 @@
 using Xunit;
 
+using System;
+
+using Common.Data;
 using Common.Util.Convert;
 
 using App.Data;
@@ -34,6 +37,32 @@ namespace App.Tests
             Assert.Equal(PasswordDetailData.DataTypeEnum.Password, loaded.DetailList[1].Type);
 
             Assert.Null(item.Load(saved, "other"));
+        }
+
+        [Fact]
+        public void IntervalTimerPassesOnlyAtItsDeadline()
+        {
+            IntervalTimerInfo timer = new IntervalTimerInfo() { Interval = TimeSpan.FromSeconds(5) };
+            DateTime now = DateTime.Now;
+            Assert.False(timer.CheckTime(now));
+            timer.SetNextTime(now);
+            Assert.False(timer.CheckTime(now.AddSeconds(4)));
+            Assert.True(timer.CheckTime(now.AddSeconds(5)));
+        }
+
+        [Fact]
+        public void LocalSettingsFileRoundTrips()
+        {
+            new DataManagerDB();
+            LocalSystemDataItem saved = new LocalSystemDataItem() { FileName = "roundtrip.dat" };
+            System.IO.File.Delete(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "roundtrip.dat"));
+            Assert.False(saved.Recycle());
+            saved.SetData("自動ロック時間", 42.5M);
+            saved.Freeze();
+
+            LocalSystemDataItem loaded = new LocalSystemDataItem() { FileName = "roundtrip.dat" };
+            Assert.True(loaded.Recycle());
+            Assert.Equal(42.5M, loaded.GetDecimalData("自動ロック時間"));
         }
     }
 }

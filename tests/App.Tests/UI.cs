@@ -30,6 +30,7 @@ namespace App.Tests
 
         static UI()
         {
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
             Thread thread = new Thread(() =>
             {
                 SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
@@ -101,11 +102,29 @@ namespace App.Tests
             throw new MissingFieldException(name);
         }
 
+        /// <summary>Calls a method of the program's classes by name whatever its access, as an event of the form would.</summary>
+        public static void Invoke(object owner, string name, EventArgs e)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                MethodInfo method = type.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly, null, new[] { e.GetType() }, null);
+                if (method == null) continue;
+                method.Invoke(owner, new object[] { e });
+                Application.DoEvents();
+                return;
+            }
+            throw new MissingMethodException(name);
+        }
+
         /// <summary>A click as the user makes it (a check box toggles).</summary>
         public static void Click(Control control)
         {
-            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
-            Application.DoEvents();
+            Invoke(control, "OnClick", EventArgs.Empty);
+        }
+
+        public static void Wait(int milliseconds)
+        {
+            for (DateTime end = DateTime.Now.AddMilliseconds(milliseconds); DateTime.Now < end; Thread.Sleep(20)) Application.DoEvents();
         }
 
         /// <summary>Does the action with its dialogs answered in order.</summary>
