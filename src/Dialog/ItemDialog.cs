@@ -16,7 +16,7 @@ namespace App.Dialog
         protected PasswordData m_original;
         protected TextBox m_titletxt = new TextBox();
         protected DataGridView m_list = new DataGridView();
-        protected DataGridViewComboBoxColumn m_typecolumn = new DataGridViewComboBoxColumn();
+        protected ContextMenuStrip m_typemenu = new ContextMenuStrip();
 
         /// <summary>新規作成</summary>
         public ItemDialog(PasswordData.ItemTypeEnum type)
@@ -37,16 +37,27 @@ namespace App.Dialog
             m_titletxt.Name = "TitleTxt";
             m_titletxt.Text = data.Title;
             AddContent(m_titletxt, DockStyle.Top);
+            ActiveControl = m_titletxt;
 
             m_list.Name = "DetailList";
             m_list.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
             m_list.Columns.Add("Title", "項目名");
-            m_typecolumn.HeaderText = "種類";
+            m_list.Columns.Add("Type", "種類");
+            m_list.Columns[1].ReadOnly = true;
+            // The type is chosen from a menu opened by clicking the type cell: Mono's grid does not
+            // open a combo box cell's list.
             foreach (PasswordDetailData.DataTypeEnum value in Enum.GetValues(typeof(PasswordDetailData.DataTypeEnum)))
             {
-                m_typecolumn.Items.Add(PasswordDetailData.DataTypeEnumString.GetString(value));
+                string text = PasswordDetailData.DataTypeEnumString.GetString(value);
+                m_typemenu.Items.Add(text).Click += (sender, e) => m_list.CurrentRow.Cells[1].Value = text;
             }
-            m_list.Columns.Add(m_typecolumn);
+            m_list.CellClick += (sender, e) =>
+            {
+                if (e.ColumnIndex == 1 && e.RowIndex >= 0 && !m_list.Rows[e.RowIndex].IsNewRow)
+                {
+                    m_typemenu.Show(Cursor.Position);
+                }
+            };
             m_list.Columns.Add("Value", "値");
             foreach (PasswordDetailData detail in data.DetailList)
             {

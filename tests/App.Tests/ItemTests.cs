@@ -116,10 +116,17 @@ namespace App.Tests
                 Assert.Same(before, items.ItemList.Single());
                 Assert.Equal("mail", before.Title);
 
-                UI.Do(() => UI.Click(edit), UI.Item("mail2", "url", "リンク", "https://example.com"));
+                UI.Do(() => UI.Click(edit), f =>
+                {
+                    DataGridView grid = UI.Find<DataGridView>(f, "DetailList");
+                    grid.CurrentCell = grid[2, 0];
+                    UI.Field<ContextMenuStrip>(f, "m_typemenu").Items[1].PerformClick();
+                    UI.Item("mail2", "url", "リンク", "https://example.com")(f);
+                });
                 Assert.Equal(new[] { "mail2" }, Titles(panel));
                 Assert.Equal("mail", before.Title);
                 Assert.Equal(new[] { "alice", "https://example.com" }, items.ItemList.Single().DetailList.Select(d => d.Value));
+                Assert.Equal(PasswordDetailData.DataTypeEnum.Password, items.ItemList.Single().DetailList[0].Type);
                 Assert.Equal("https://example.com", UI.Field<DataGridView>(Detail(panel), "m_list")[1, 1].Value);
                 form.Close();
             });
