@@ -1,4 +1,3 @@
-using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -8,7 +7,6 @@ using Common.UserControls;
 
 using App.Data;
 using App.Forms;
-using App.Manager;
 using App.Panels;
 using App.UserControls;
 

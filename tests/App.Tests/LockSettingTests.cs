@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Xunit;
 
-using Common.Data;
 using Common.Manager;
 
 using App.Data;
