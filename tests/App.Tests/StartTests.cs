@@ -12,6 +12,7 @@ namespace App.Tests
             UI.Run(() =>
             {
                 MainForm form = UI.Start();
+                Assert.Equal("パスワード管理", form.Text);
                 Assert.True(UI.Shown(form, "LoginPanel"));
                 Assert.False(UI.Shown(form, "MainPanel"));
                 form.Close();

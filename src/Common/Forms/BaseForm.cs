@@ -30,6 +30,8 @@ namespace Common.Forms
 
             CreateDataManager();
             DataManager.GetInstance().MainForm = this;
+            // タイトルはアプリ名(SetAppInfo)
+            Text = DataManager.GetInstance().AppName;
             CreateView();
             foreach (BasePanel panel in m_viewlist)
             {
