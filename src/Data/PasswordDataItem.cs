@@ -60,9 +60,9 @@ namespace App.Data
             DBPasswordDataItem pwitem = dbitem.DataItem("DBパスワードデータ管理") as DBPasswordDataItem;
 
             SQLResult result = pwitem.LoadAll();
+            m_itemlist.Clear();
             if (result.Count == 0) { return false; }
 
-            m_itemlist.Clear();
             foreach (byte[] data in result.GetColumnData("data"))
             {
                 PasswordData passwordData = Load(data, sysitem.MasterPassword) as PasswordData;

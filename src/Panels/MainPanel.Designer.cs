@@ -270,7 +270,7 @@ namespace App.Panels
             // 
             this.Icon.DataPropertyName = "icon";
             dataGridViewCellStyle1.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
-            dataGridViewCellStyle1.NullValue = "null";
+            dataGridViewCellStyle1.NullValue = null;
             this.Icon.DefaultCellStyle = dataGridViewCellStyle1;
             this.Icon.Frozen = true;
             this.Icon.HeaderText = "I";

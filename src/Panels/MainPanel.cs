@@ -522,8 +522,8 @@ namespace App.Panels
         {
             TreeNode node = this.FolderView.SelectedNode;
 
-            // The built-in All and Unassigned nodes cannot be deleted.
-            if (node.Name.Equals("All") || node.Name.Equals("Unassigned"))
+            // With no folder selected nothing is deleted, nor are the built-in All and Unassigned nodes.
+            if (node == null || node.Name.Equals("All") || node.Name.Equals("Unassigned"))
             {
                 return;
             }

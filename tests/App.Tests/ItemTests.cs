@@ -73,6 +73,21 @@ namespace App.Tests
         }
 
         [Fact]
+        public void DeletingAFolderWithNoneSelectedDoesNothing()
+        {
+            UI.Run(() =>
+            {
+                MainForm form = UI.Start();
+                TreeView folders = UI.Field<TreeView>(Panel(form), "FolderView");
+                int count = folders.Nodes.Count;
+                folders.SelectedNode = null;
+                UI.Field<ToolStripMenuItem>(Panel(form), "DeleteFolderItem").PerformClick();
+                Assert.Equal(count, folders.Nodes.Count);
+                form.Close();
+            });
+        }
+
+        [Fact]
         public void ItemsAreStoredEncryptedAndReadBackAfterRestart()
         {
             UI.Run(() =>

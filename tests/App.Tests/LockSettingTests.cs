@@ -40,6 +40,22 @@ namespace App.Tests
         }
 
         [Fact]
+        public void UnlockKeepsOnlyTheItemsStoredNow()
+        {
+            UI.Run(() =>
+            {
+                MainForm form = UI.StartNewVault();
+                ItemTests.New(ItemTests.Panel(form), "LoginItem", "mail");
+                UI.Execute("DELETE FROM PasswordManagerTest.items");
+
+                UI.Invoke(form, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.L));
+                UI.Unlock(form, UI.Master);
+                Assert.Empty(((PasswordDataItem)DataManager.GetInstance().DataItem("パスワードデータ管理")).ItemList);
+                form.Close();
+            });
+        }
+
+        [Fact]
         public void AutoLockOnceTheTimePassesWhileInactive()
         {
             UI.Run(() =>

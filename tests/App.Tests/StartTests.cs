@@ -1,6 +1,11 @@
 using Xunit;
 
+using Common.Manager;
+
+using App.Data.Database;
 using App.Forms;
+using App.Manager;
+using App.Manager.Database;
 
 namespace App.Tests
 {
@@ -63,6 +68,24 @@ namespace App.Tests
 
                 UI.Unlock(form, UI.Master);
                 Assert.True(UI.Shown(form, "MainPanel"));
+                form.Close();
+            });
+        }
+
+        [Fact]
+        public void FailedReconnectIsReported()
+        {
+            UI.Run(() =>
+            {
+                MainForm form = UI.StartNewVault();
+                DBInfo dbinfo = (DataManager.GetInstance().DataItem("データベース情報管理") as DBInfoItem).DBInfo;
+                DBManager dbmanager = (DataManager.GetInstance() as DataManagerDB).DBManager;
+                dbinfo.Password = "wrong";
+                dbmanager.CloseConnection();
+                UI.Do(() => dbmanager.Execute("SELECT 1"), UI.OK(), UI.OK());
+                Assert.Equal(2, UI.Messages.Count);
+                Assert.Contains("Access denied", UI.Messages[0]);
+                dbinfo.Password = "vault";
                 form.Close();
             });
         }

@@ -72,15 +72,19 @@ namespace App.Manager.Database
                 return false;
             }
 
+            // The reconnects from the execute methods pass no owner; their dialogs go to the main form.
+            owner = owner ?? DataManager.GetInstance().MainForm;
+
             try {
                 // Closing first lets this method be called again to reconnect with new settings.
                 CloseConnection();
 
                 // No database is named in the connection string; Init selects it with "use" after
                 // checking it exists.
-                m_connection.ConnectionString = string.Format("server={0};port={1};user id={2};Password={3};persist security info=True",
-                    dbinfo.Server, dbinfo.PortNo, dbinfo.User, dbinfo.Password
-                );
+                // The builder quotes values, so a user or password may hold ';' or '='.
+                m_connection.ConnectionString = new MySqlConnectionStringBuilder() {
+                    Server = dbinfo.Server, Port = (uint)dbinfo.PortNo, UserID = dbinfo.User, Password = dbinfo.Password, PersistSecurityInfo = true
+                }.ConnectionString;
 
                 m_connection.Open();
 
@@ -93,8 +97,7 @@ namespace App.Manager.Database
 
                 using (var dlg = new MessageDialog(ex.Message)) {
                     dlg.TopMost = true;
-                    // owner.Invoke shows the dialog on the UI thread; the reconnect calls below
-                    // pass a null owner, so that path would throw inside the catch block.
+                    // owner.Invoke shows the dialog on the UI thread.
                     owner.Invoke(new MethodInvoker(() => {
                         dlg.ShowDialog(owner);
                     }));
@@ -364,9 +367,8 @@ namespace App.Manager.Database
                 catch (Exception ex) {
                     Log(ex, command);
 
-                    // If BeginTransaction threw, command.Transaction is null and this line throws
-                    // a new exception from inside the catch block.
-                    command.Transaction.Rollback();
+                    // If BeginTransaction threw, there is no transaction to roll back.
+                    command.Transaction?.Rollback();
                     Logger.Log("トランザクションをロールバック", false, Logger.LogType.DEBUG);
 
                     using (var dlg = new MessageDialog(ex.Message)) {
