@@ -292,7 +292,7 @@ namespace App.Data
                 List<byte[]> items = new List<byte[]>();
                 m_itemlist.ForEach((item) => { ids.Add(item.ID); items.Add(this.Save(item, password)); });
 
-                e.Result = sysdbitem.ChenagePassword(password, ids.ToArray(), items.ToArray());
+                e.Result = sysdbitem.ChangePassword(password, ids.ToArray(), items.ToArray());
             })))
             {
                 progress.Message = "マスターパスワード変更中";

@@ -57,7 +57,7 @@ namespace App.Data.Database
             if (id != -1)
             {
                 builder.WHERE = string.Format("id = ?id");
-                dbmanager.Paramerters.Add(new MySqlParameter("?id", id));
+                dbmanager.Parameters.Add(new MySqlParameter("?id", id));
             }
 
             SQLResult result = dbmanager.Execute(builder);
@@ -77,8 +77,8 @@ namespace App.Data.Database
             sql += " ;";
 
             DBManager dbmanager = (DataManager.GetInstance() as DataManagerDB).DBManager;
-            dbmanager.Paramerters.Add(new MySqlParameter("?id", id));
-            dbmanager.Paramerters.Add(new MySqlParameter("?data", item));
+            dbmanager.Parameters.Add(new MySqlParameter("?id", id));
+            dbmanager.Parameters.Add(new MySqlParameter("?data", item));
 
             // MySqlコマンド実行
             if (dbmanager.Execute(sql) == 0)
@@ -108,8 +108,8 @@ namespace App.Data.Database
                 s += string.Format( " data = ?data{0}", i);
                 s += " ;";
 
-                db.Paramerters.Add(new MySqlParameter(string.Format("?id{0}", i), ids[i]));
-                db.Paramerters.Add(new MySqlParameter(string.Format("?data{0}", i), items[i]));
+                db.Parameters.Add(new MySqlParameter(string.Format("?id{0}", i), ids[i]));
+                db.Parameters.Add(new MySqlParameter(string.Format("?data{0}", i), items[i]));
 
                 sql.Add(s);
             }
@@ -133,7 +133,7 @@ namespace App.Data.Database
             if (id != -1)
             {
                 sql += "where id = ?id ";
-                dbmanager.Paramerters.Add(new MySqlParameter("?id", id));
+                dbmanager.Parameters.Add(new MySqlParameter("?id", id));
             }
             sql += " ;";
 

@@ -63,7 +63,7 @@ namespace App.Data.Database
             builder.FROM = string.Format("{0}", m_tablename);
             builder.WHERE = string.Format("name = ?name");
 
-            dbmanager.Paramerters.Add(new MySqlParameter("?name", Hash.GetSHA512(name)));
+            dbmanager.Parameters.Add(new MySqlParameter("?name", Hash.GetSHA512(name)));
 
             SQLResult result = dbmanager.Execute(builder);
             if (result.Result.Count == 0)
@@ -87,17 +87,17 @@ namespace App.Data.Database
 
             DBManager dbmanager = (DataManager.GetInstance() as DataManagerDB).DBManager;
 
-            dbmanager.Paramerters.Add(new MySqlParameter("?name", Hash.GetSHA512(name)));
+            dbmanager.Parameters.Add(new MySqlParameter("?name", Hash.GetSHA512(name)));
             switch (type)
             {
                 case ColumnSystemData.bvalue:
-                    dbmanager.Paramerters.Add(new MySqlParameter("?value", (byte[])value));
+                    dbmanager.Parameters.Add(new MySqlParameter("?value", (byte[])value));
                     break;
                 case ColumnSystemData.ivalue:
-                    dbmanager.Paramerters.Add(new MySqlParameter("?value", (int)value));
+                    dbmanager.Parameters.Add(new MySqlParameter("?value", (int)value));
                     break;
                 case ColumnSystemData.tvalue:
-                    dbmanager.Paramerters.Add(new MySqlParameter("?value", (string)value));
+                    dbmanager.Parameters.Add(new MySqlParameter("?value", (string)value));
                     break;
             }
 
@@ -111,7 +111,7 @@ namespace App.Data.Database
         }
 
 
-        public bool ChenagePassword(string password, int[] ids, byte[][] items)
+        public bool ChangePassword(string password, int[] ids, byte[][] items)
         {
             if (ids.Length == 0 || items.Length == 0 || ids.Length != items.Length)
             {
@@ -131,8 +131,8 @@ namespace App.Data.Database
 
             sql.Add(s);
 
-            dbmanager.Paramerters.Add(new MySqlParameter("?name", Hash.GetSHA512("masterpassword")));
-            dbmanager.Paramerters.Add(new MySqlParameter("?value", Hash.GetSHA512(password)));
+            dbmanager.Parameters.Add(new MySqlParameter("?name", Hash.GetSHA512("masterpassword")));
+            dbmanager.Parameters.Add(new MySqlParameter("?value", Hash.GetSHA512(password)));
 
             DBPasswordDataItem passwordItem = (DataManager.GetInstance().DataItem("データベースデータ管理") as DBDataItem).DataItem("DBパスワードデータ管理") as DBPasswordDataItem;
 
@@ -145,8 +145,8 @@ namespace App.Data.Database
                 s += string.Format( " data = ?data{0}", i);
                 s += " ;";
 
-                dbmanager.Paramerters.Add(new MySqlParameter(string.Format("?id{0}", i), ids[i]));
-                dbmanager.Paramerters.Add(new MySqlParameter(string.Format("?data{0}", i), items[i]));
+                dbmanager.Parameters.Add(new MySqlParameter(string.Format("?id{0}", i), ids[i]));
+                dbmanager.Parameters.Add(new MySqlParameter(string.Format("?data{0}", i), items[i]));
 
                 sql.Add(s);
             }

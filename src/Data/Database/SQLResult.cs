@@ -12,7 +12,7 @@ namespace App.Data.Database
     {
         public List<object[]> Result { get { return m_result; } }
 
-        public List<string> ColmunList { get { return m_columnlist; } }
+        public List<string> ColumnList { get { return m_columnlist; } }
         public int ColumnCount { get { return m_columnlist.Count; } }
 
         public int Count { get { return m_result.Count; } }

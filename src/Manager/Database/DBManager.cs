@@ -27,7 +27,7 @@ namespace App.Manager.Database
             set { m_sql = value; }
         }
         /// <summary>パラメータ</summary>
-        public List<MySqlParameter> Paramerters {
+        public List<MySqlParameter> Parameters {
             get { return m_paramlist; }
             set { m_paramlist = value; }
         }
@@ -250,7 +250,7 @@ namespace App.Manager.Database
                 // テーブル情報からテーブル作成クエリーを発行
                 foreach (IDBItem dbItem in item.DBItem.Values) {
                     // 存在確認
-                    if (!ExsitTable(dbItem.TableName)) {
+                    if (!ExistTable(dbItem.TableName)) {
                         // CREATE TABLE reports 0 affected rows, so a result of 1 (the initial
                         // value) means the statement did not run successfully.
                         if (DefaultExecute(dbItem.CreateTable()) == 1) { // 返り値は何行影響したか -> 0行になっている為１で比較
@@ -274,7 +274,7 @@ namespace App.Manager.Database
         }
 
         /// <summary>テーブル存在するか</summary>
-        protected bool ExsitTable(string tablename)
+        protected bool ExistTable(string tablename)
         {
             return GetTableList().Contains(tablename);
         }
