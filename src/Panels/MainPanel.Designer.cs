@@ -47,7 +47,7 @@ namespace App.Panels
             this.ID = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Icon = new System.Windows.Forms.DataGridViewImageColumn();
             this.Title = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.LasUpdate = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.LastUpdate = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Type = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Favorite = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.DetailPanel = new System.Windows.Forms.Panel();
@@ -238,7 +238,7 @@ namespace App.Panels
             this.ID,
             this.Icon,
             this.Title,
-            this.LasUpdate,
+            this.LastUpdate,
             this.Type,
             this.Favorite});
             this.ItemList.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -290,15 +290,15 @@ namespace App.Panels
             this.Title.ReadOnly = true;
             this.Title.Width = 500;
             // 
-            // LasUpdate
+            // LastUpdate
             // 
-            this.LasUpdate.DataPropertyName = "lastupdate";
-            this.LasUpdate.Frozen = true;
-            this.LasUpdate.HeaderText = "最終更新日時";
-            this.LasUpdate.MinimumWidth = 120;
-            this.LasUpdate.Name = "LasUpdate";
-            this.LasUpdate.ReadOnly = true;
-            this.LasUpdate.Width = 120;
+            this.LastUpdate.DataPropertyName = "lastupdate";
+            this.LastUpdate.Frozen = true;
+            this.LastUpdate.HeaderText = "最終更新日時";
+            this.LastUpdate.MinimumWidth = 120;
+            this.LastUpdate.Name = "LastUpdate";
+            this.LastUpdate.ReadOnly = true;
+            this.LastUpdate.Width = 120;
             // 
             // Type
             // 
@@ -455,7 +455,7 @@ namespace App.Panels
             this.DetailCtl.Name = "DetailCtl";
             this.DetailCtl.Size = new System.Drawing.Size(805, 381);
             this.DetailCtl.TabIndex = 0;
-            this.DetailCtl.FavoriteChenged += new App.UserControls.DetailListControl.FavoriteChengedDelegate(this.DetailCtl_FavoriteChenged);
+            this.DetailCtl.FavoriteChanged += new App.UserControls.DetailListControl.FavoriteChangedDelegate(this.DetailCtl_FavoriteChanged);
             this.DetailCtl.EditBtnClicked += new System.EventHandler(this.DetailCtl_EditBtnClicked);
             this.DetailCtl.DeleteBtnClicked += new System.EventHandler(this.DetailCtl_DeleteBtnClicked);
             // 
@@ -522,7 +522,7 @@ namespace App.Panels
         private System.Windows.Forms.DataGridViewTextBoxColumn ID;
         private System.Windows.Forms.DataGridViewImageColumn Icon;
         private System.Windows.Forms.DataGridViewTextBoxColumn Title;
-        private System.Windows.Forms.DataGridViewTextBoxColumn LasUpdate;
+        private System.Windows.Forms.DataGridViewTextBoxColumn LastUpdate;
         private System.Windows.Forms.DataGridViewTextBoxColumn Type;
         private System.Windows.Forms.DataGridViewTextBoxColumn Favorite;
         private System.Windows.Forms.TextBox SearchTxt;

@@ -198,7 +198,7 @@ namespace App.Panels
                 }
             );
 
-            int identitycoutn = datamanager.ItemList.Count(
+            int identitycount = datamanager.ItemList.Count(
                 (Data.PasswordData item) =>
                 {
                     return item.Type == Data.PasswordData.ItemTypeEnum.Identity;
@@ -209,7 +209,7 @@ namespace App.Panels
             (this.CategoryList.Items[0] as UserControls.CategoryListItem).Count = favoritecount;
             (this.CategoryList.Items[1] as UserControls.CategoryListItem).Count = logincount;
             (this.CategoryList.Items[2] as UserControls.CategoryListItem).Count = walletcount;
-            (this.CategoryList.Items[3] as UserControls.CategoryListItem).Count = identitycoutn;
+            (this.CategoryList.Items[3] as UserControls.CategoryListItem).Count = identitycount;
 #pragma warning restore 436
         }
 
@@ -660,7 +660,7 @@ namespace App.Panels
             this.UpdateDetailPanel();
         }
 
-        private void DetailCtl_FavoriteChenged(bool checkstatus)
+        private void DetailCtl_FavoriteChanged(bool checkstatus)
         {
             this.OnFavoriteChanged(checkstatus);
         }

@@ -10,8 +10,8 @@ namespace App.UserControls
     /// <summary>選択中の項目の表示</summary>
     public class DetailListControl : UserControl
     {
-        public delegate void FavoriteChengedDelegate(bool checkstatus);
-        public event FavoriteChengedDelegate FavoriteChenged;
+        public delegate void FavoriteChangedDelegate(bool checkstatus);
+        public event FavoriteChangedDelegate FavoriteChanged;
         public event EventHandler EditBtnClicked;
         public event EventHandler DeleteBtnClicked;
 
@@ -30,7 +30,7 @@ namespace App.UserControls
             m_title.Font = new System.Drawing.Font(Font.FontFamily, 14F);
             m_favorite.Text = "お気に入り";
             m_favorite.Dock = DockStyle.Right;
-            m_favorite.Click += (sender, e) => FavoriteChenged?.Invoke(m_favorite.Checked);
+            m_favorite.Click += (sender, e) => FavoriteChanged?.Invoke(m_favorite.Checked);
             m_editbtn.Text = "編集";
             m_editbtn.Dock = DockStyle.Right;
             m_editbtn.Click += (sender, e) => EditBtnClicked?.Invoke(this, e);
