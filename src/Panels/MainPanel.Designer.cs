@@ -1,4 +1,3 @@
-#pragma warning disable 436
 namespace App.Panels
 {
     partial class MainPanel
@@ -531,4 +530,3 @@ namespace App.Panels
         protected System.Windows.Forms.BindingSource m_bind = new System.Windows.Forms.BindingSource();
     }
 }
-#pragma warning restore 436

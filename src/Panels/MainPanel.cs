@@ -205,12 +205,10 @@ namespace App.Panels
                 }
             );
 
-#pragma warning disable 436
             (this.CategoryList.Items[0] as UserControls.CategoryListItem).Count = favoritecount;
             (this.CategoryList.Items[1] as UserControls.CategoryListItem).Count = logincount;
             (this.CategoryList.Items[2] as UserControls.CategoryListItem).Count = walletcount;
             (this.CategoryList.Items[3] as UserControls.CategoryListItem).Count = identitycount;
-#pragma warning restore 436
         }
 
         /// <summary>
@@ -366,7 +364,6 @@ namespace App.Panels
             // filter is left unchanged.
             switch (this.CategoryList.SelectedIndex)
             {
-#pragma warning disable 436
                 case 0:
                     this.m_bind.Filter = "favorite = true";
                     break;
@@ -379,7 +376,6 @@ namespace App.Panels
                 case 3:
                     this.m_bind.Filter = "type = 'Identity'";
                     break;
-#pragma warning restore 436
                 default:
                     return;
             }
