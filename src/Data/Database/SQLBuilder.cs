@@ -9,7 +9,7 @@ namespace App.Data.Database
         public enum SQLCommandType : int
         {
             NONE,           // データなし
-            SELECT,         // SELCT
+            SELECT,         // SELECT
         }
         #endregion
 
